@@ -1,0 +1,8 @@
+using UnityEngine;
+
+/// <summary>
+/// Empty state behaviour with no overrides.
+/// </summary>
+public class StateTest : StateMachineBehaviour
+{
+}
