@@ -1,5 +1,4 @@
 using UnityEngine;
-using UnityEngine.Audio;
 
 /// <summary>
 /// Per-object copy of the SoundManager logic. Sources exist only after Awake, so a PlaySound call
