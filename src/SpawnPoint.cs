@@ -22,8 +22,7 @@ public class SpawnPoint : MonoBehaviour
         }
         else if (columnSide == ColumnSide.Top)
         {
-            // Top and bottom also offset by half the width, not the height.
-            this.transform.position = new Vector2(0, CameraWidth / 2 + this.transform.localScale.y * 2);
+            this.transform.position = new Vector2(0, CameraHeight / 2 + this.transform.localScale.y * 2);
             this.transform.localScale = new Vector2(BGScaleAmount, 1);
         }
         else if (columnSide == ColumnSide.Right)
@@ -33,7 +32,7 @@ public class SpawnPoint : MonoBehaviour
         }
         else if (columnSide == ColumnSide.Bottom)
         {
-            this.transform.position = new Vector2(0, -(CameraWidth / 2) - this.transform.localScale.y * 2);
+            this.transform.position = new Vector2(0, -(CameraHeight / 2) - this.transform.localScale.y * 2);
             this.transform.localScale = new Vector2(BGScaleAmount, 1);
         }
     }
