@@ -77,8 +77,7 @@ namespace PublicVariables
     {
         /// <summary>
         /// Steps the object's rotation toward zero by at most the absolute value of _rSpeed degrees
-        /// per call, choosing the sign from the current half-circle. At exactly 0 degrees nothing
-        /// happens.
+        /// per call, by the shorter way. At exactly 0 degrees nothing happens.
         /// </summary>
         public static void ResetRotation(GameObject _g, float _rSpeed)
         {
@@ -91,11 +90,11 @@ namespace PublicVariables
             }
             else if (_side == CircleSide.DownHalf && ClockWise(_rSpeed))
             {
-                _r = 1;
+                _r = -1;
             }
             else if (_side == CircleSide.UpHalf && !ClockWise(_rSpeed))
             {
-                _r = -1;
+                _r = 1;
             }
             else if (_side == CircleSide.DownHalf && !ClockWise(_rSpeed))
             {

@@ -93,6 +93,11 @@ public class GameFlowTests : SceneTest
         Engine.Run(1);
         Assert.Equal(0, camera.eulerAngles.z);
         Assert.False(camera.GetComponent<CameraRotation>().IsRotating);
+
+        // Left tilted the way its last, counter-clockwise, spin went, the piece turns straight back.
+        Scenes.Piece.transform.rotation = Quaternion.Euler(0, 0, 10);
+        Engine.Run(0.2f);
+        Assert.Equal(0, Scenes.Piece.transform.eulerAngles.z);
     }
 
     [Fact]
