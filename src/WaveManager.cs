@@ -9,9 +9,6 @@ using UnityEngine;
 /// </summary>
 public class WaveManager : MonoBehaviour
 {
-
-    // [SECTION] Wave Class
-
     [Serializable]
     public class Wave
     {
@@ -52,8 +49,6 @@ public class WaveManager : MonoBehaviour
 
         public bool NextLevel;
     }
-
-    // [SECTION] Tags
 
     public enum CameraRotationTag
     {
@@ -101,7 +96,7 @@ public class WaveManager : MonoBehaviour
         Rectangle
     }
 
-    public static int EnumLength(Type _enum) // STATIC
+    public static int EnumLength(Type _enum)
     {
         return Enum.GetNames(_enum).Length;
     }
@@ -128,8 +123,6 @@ public class WaveManager : MonoBehaviour
         Resize,
         None
     }
-
-    // [SECTION] References
 
     [SerializeField] private GameManager GameManager;
 
@@ -223,8 +216,6 @@ public class WaveManager : MonoBehaviour
         return Vector2.zero;
     }
 
-    // [SECTION] Woring Veriables
-
     [SerializeField] private List<Wave> Waves = new List<Wave>();
 
     private Wave CurrentWave;
@@ -244,8 +235,6 @@ public class WaveManager : MonoBehaviour
     public float BonusTimer_Max = 0;
     private float BonusTimer;
 
-    // [SECTION] Processes
-
     [SerializeField] private GameObject SpawnPoint_Top;
     [SerializeField] private GameObject SpawnPoint_Bottom;
     [SerializeField] private GameObject SpawnPoint_Left;
@@ -262,7 +251,6 @@ public class WaveManager : MonoBehaviour
 
     [SerializeField] private Animator EndCanvas;
     [SerializeField] private Animator PlayCanvas;
-    // [SECTION] Methods
 
     private void Spawn()
     {
