@@ -17,8 +17,7 @@ public static class DataSaver
         if (File.Exists(_loadPath))
         {
             string json = File.ReadAllText(_loadPath);
-            PlayerData _data = JsonUtility.FromJson<PlayerData>(json);
-            return _data;
+            return JsonUtility.FromJson<PlayerData>(json);
         }
         else
         {

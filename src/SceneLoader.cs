@@ -35,7 +35,7 @@ public class SceneLoader : MonoBehaviour
         {
             // Progress stops at 0.9 while activation is held, so this maps 0.9 to 100: progress
             // 0.45 shows 50.
-            realPercentage = (float)((op.progress) / 0.9 * 100);
+            realPercentage = (float)(op.progress / 0.9 * 100);
 
             if (visiblePercentage < realPercentage)
             {
@@ -50,7 +50,7 @@ public class SceneLoader : MonoBehaviour
             yield return null;
         }
 
-        Text.text = ("Loading...");
+        Text.text = "Loading...";
         yield return new WaitForSeconds(1);
         // The scene switches only here, after the bar ends and one further second passes.
         op.allowSceneActivation = true;
@@ -72,7 +72,7 @@ public class SceneLoader : MonoBehaviour
 
         while (percentage < 100)
         {
-            percentage = (float)((op.progress) / 0.9 * 100);
+            percentage = (float)(op.progress / 0.9 * 100);
 
             Text.text = percentage.ToString("0") + "%";
 
@@ -81,7 +81,7 @@ public class SceneLoader : MonoBehaviour
             yield return null;
         }
 
-        Text.text = ("Loading...");
+        Text.text = "Loading...";
         yield return new WaitForSeconds(1);
         op.allowSceneActivation = true;
     }

@@ -496,7 +496,7 @@ public class WaveManager : MonoBehaviour
         }
 
         PublicVariables.GameState.Level = 0;
-        Piece = GameObject.Find("Piece").gameObject;
+        Piece = GameObject.Find("Piece");
         ChangeWave();
         StopWatch = CurrentWave.DeadTime;
         Interval = CurrentWave.Interval;
