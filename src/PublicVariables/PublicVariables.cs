@@ -105,7 +105,7 @@ namespace PublicVariables
             {
                 // A negative maxDegreesDelta makes RotateTowards move away, so _r times _rSpeed
                 // must stay non-negative for it to converge.
-                _g.transform.rotation = Quaternion.RotateTowards(_g.transform.rotation, Quaternion.Euler(0, 0, 0), _r * _rSpeed);
+                _g.transform.rotation = Quaternion.RotateTowards(_g.transform.rotation, Quaternion.identity, _r * _rSpeed);
             }
 
         }
